@@ -14,7 +14,7 @@ using System.Reflection;
 
 namespace ValidationMethods.DataAnnotation
 {
-    public class Person : INotifyPropertyChanged, INotifyDataErrorInfo
+    public class Person : INotifyPropertyChanged, System.ComponentModel.INotifyDataErrorInfo
     {
         private string FirstNameValue = string.Empty;
         [Required(AllowEmptyStrings = false, ErrorMessage = "First name is required.")]

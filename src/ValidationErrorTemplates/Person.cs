@@ -14,7 +14,7 @@ namespace ValidationMethods.ValidationErrorTemplates
     /// Validates through IDataErrorInfo: each binding with ValidatesOnDataErrors asks the indexer
     /// for its property and treats a non-empty string as an error.
     /// </summary>
-    public class Person : INotifyPropertyChanged, IDataErrorInfo
+    public class Person : INotifyPropertyChanged, System.ComponentModel.IDataErrorInfo
     {
         #region Property Changed
         public event PropertyChangedEventHandler PropertyChanged;

@@ -19,14 +19,12 @@ using System.Runtime.CompilerServices;namespace ValidationMethods.DataErrorValid
         /// digit, a few listed numbers, an area part of 000, 666 or 9##, a group of 00 and a serial
         /// of 0000. For example, 123-45-6788 passes.
         /// </summary>
-        private const string RegexSSN = @"^(?!\b(\d)\1+-(\d)\1+-(\d)\1+\b)(?!123-45-6789|219-09-9999
-                                        |078-05-1120)(?!666|000|9\d{2})\d{3}-(?!00)\d{2}-(?!0{4})\d{4}$";
+        private const string RegexSSN = @"^(?!\b(\d)\1+-(\d)\1+-(\d)\1+\b)(?!123-45-6789|219-09-9999|078-05-1120)(?!666|000|9\d{2})\d{3}-(?!00)\d{2}-(?!0{4})\d{4}$";
         //Ref.:http://thedailywtf.com/Articles/Validating_Email_Addresses.aspx
         private const string RegexEmail = @"^([a-zA-Z0-9_\-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([a-zA-Z0-9\-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$";
 
         //Ref.:http://regexlib.com/REDetails.aspx?regexp_id=955
-        private const string RegexHomePage = @"^(ht|f)tp(s?)\:\/\/[0-9a-zA-Z]([-.\w]*\
-                                            [0-9a-zA-Z])*(:(0-9)*)*(\/?)([a-zA-Z0-9\-\.\?\,\'\/\\\+&amp;%\$#_]*)?$";
+        private const string RegexHomePage = @"^(ht|f)tp(s?)\:\/\/[0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*(:(0-9)*)*(\/?)([a-zA-Z0-9\-\.\?\,\'\/\\\+&amp;%\$#_]*)?$";
 
         //Ref.:http://www.regexlib.com/REDetails.aspx?regexp_id=309
         private const string RegexPhoneNumber = @"^[01]?[- .]?(\([2-9]\d{2}\)|[2-9]\d{2})[- .]?\d{3}[- .]?\d{4}$";

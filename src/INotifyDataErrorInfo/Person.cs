@@ -22,8 +22,7 @@ namespace ValidationMethods.INotifyDataErrorInfo
     public class Person : INotifyPropertyChanged, INotifyDataErrorInfo
     {
         // REGEXs for validation.
-        private const string RegexSSN = @"^(?!\b(\d)\1+-(\d)\1+-(\d)\1+\b)(?!123-45-6789|219-09-9999
-                                        |078-05-1120)(?!666|000|9\d{2})\d{3}-(?!00)\d{2}-(?!0{4})\d{4}$";
+        private const string RegexSSN = @"^(?!\b(\d)\1+-(\d)\1+-(\d)\1+\b)(?!123-45-6789|219-09-9999|078-05-1120)(?!666|000|9\d{2})\d{3}-(?!00)\d{2}-(?!0{4})\d{4}$";
 
         /// <summary>
         /// Optional leading 0 or 1, a three-digit area code starting 2-9 (with or without

@@ -24,7 +24,7 @@ using System.Runtime.CompilerServices;namespace ValidationMethods.DataErrorValid
         private const string RegexEmail = @"^([a-zA-Z0-9_\-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([a-zA-Z0-9\-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$";
 
         //Ref.:http://regexlib.com/REDetails.aspx?regexp_id=955
-        private const string RegexHomePage = @"^(ht|f)tp(s?)\:\/\/[0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*(:(0-9)*)*(\/?)([a-zA-Z0-9\-\.\?\,\'\/\\\+&amp;%\$#_]*)?$";
+        private const string RegexHomePage = @"^(ht|f)tp(s?)\:\/\/[0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*(:(0-9)*)*(\/?)([a-zA-Z0-9\-\.\?\,\'\/\\\+&=;%\$#_]*)?$";
 
         //Ref.:http://www.regexlib.com/REDetails.aspx?regexp_id=309
         private const string RegexPhoneNumber = @"^[01]?[- .]?(\([2-9]\d{2}\)|[2-9]\d{2})[- .]?\d{3}[- .]?\d{4}$";
@@ -298,6 +298,7 @@ using System.Runtime.CompilerServices;namespace ValidationMethods.DataErrorValid
             {
                 MembershipStartDateValue = value;
                 NotifyPropertyChanged("MembershipStartDate");
+                NotifyPropertyChanged("MembershipEndDate");
             }
         }
 
@@ -312,6 +313,7 @@ using System.Runtime.CompilerServices;namespace ValidationMethods.DataErrorValid
             {
                 MembershipEndDateValue = value;
                 NotifyPropertyChanged("MembershipEndDate");
+                NotifyPropertyChanged("MembershipStartDate");
             }
         }
 

@@ -81,6 +81,8 @@ namespace ValidationMethods.Tests
 
             person.HomePage = "http://localhost:8080/";
             Assert.Equal(string.Empty, info["HomePage"]);
+            person.HomePage = "http://www.example.com/search?q=member&page=2";
+            Assert.Equal(string.Empty, info["HomePage"]);
         }
     }
 }

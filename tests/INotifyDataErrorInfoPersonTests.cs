@@ -118,9 +118,20 @@ namespace ValidationMethods.Tests
             var reachable = CheckHomePage("http://127.0.0.1:" + port + "/");
             var unreachable = CheckHomePage("http://127.0.0.1:" + FreePort() + "/");
 
+            // An address replaced while its check runs: that check's late result must not
+            // overwrite the newer address's error.
+            var replaced = new Person();
+            replaced.HomePage = "http://127.0.0.1:" + FreePort() + "/";
+            replaced.HomePage = "not a url";
+            var lateResult = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            replaced.ErrorsChanged += (sender, e) => lateResult.TrySetResult(true);
+            var lateResultBound = Task.WhenAny(lateResult.Task, Task.Delay(TimeSpan.FromSeconds(10)));
+
             Assert.Empty(await reachable);
             Assert.Equal(new[] { "URL is not reachable." }, await unreachable);
             await serving;
+            await lateResultBound;
+            Assert.Equal(new[] { "Please enter a valid URL." }, Messages(replaced, "HomePage"));
         }
     }
 }

@@ -284,6 +284,7 @@ namespace ValidationMethods.DataAnnotation
                     // passed value. Validating first would compare the old start date.
                     MembershipStartDateValue = value;
                     ValidateProperty(value);
+                    ValidateProperty(MembershipEndDate, "MembershipEndDate");
 
                     NotifyPropertyChanged();
                 }
@@ -306,6 +307,7 @@ namespace ValidationMethods.DataAnnotation
                     // IsTimeSpanValid compares the instance's current start and end dates.
                     MembershipEndDateValue = value;
                     ValidateProperty(value);
+                    ValidateProperty(MembershipStartDate, "MembershipStartDate");
 
                     NotifyPropertyChanged();
                 }

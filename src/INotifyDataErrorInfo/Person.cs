@@ -810,7 +810,10 @@ namespace ValidationMethods.INotifyDataErrorInfo
                     bool canVisitUrl = await this.IsReachableURL(urlValue);
 
                     // Runs after the await, on the context that started the check, and then
-                    // replaces the placeholder.
+                    // replaces the placeholder, unless the homepage changed meanwhile: the newer
+                    // value has set its own errors.
+                    if (urlValue != HomepageValue)
+                        return;
                     if (!canVisitUrl)
                     {
                         errors.Add(new Error("URL is not reachable.", Severity.ERROR));
@@ -844,7 +847,7 @@ namespace ValidationMethods.INotifyDataErrorInfo
                 {
                     // Wait for 5 seconds to simulate a long running task.
                     Thread.Sleep(5000);
-                    WebClient wc = new WebClient();
+                    using WebClient wc = new WebClient();
                     string terms = wc.DownloadString(urlValue);
                     // Any exception, including a malformed address or a network failure, gives
                     // false. A response with an empty body also counts as not reachable.

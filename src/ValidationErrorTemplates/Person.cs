@@ -92,7 +92,7 @@ namespace ValidationMethods.ValidationErrorTemplates
         /// </summary>
         const string RegexSSN = @"^(?!\b(\d)\1+-(\d)\1+-(\d)\1+\b)(?!123-45-6789|219-09-9999|078-05-1120)(?!666|000|9\d{2})\d{3}-(?!00)\d{2}-(?!0{4})\d{4}$";
         const string RegexEmail = @"^([a-zA-Z0-9_\-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([a-zA-Z0-9\-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$";
-        const string RegexHomePage = @"^(ht|f)tp(s?)\:\/\/[0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*(:(0-9)*)*(\/?)([a-zA-Z0-9\-\.\?\,\'\/\\\+&amp;%\$#_]*)?$";
+        const string RegexHomePage = @"^(ht|f)tp(s?)\:\/\/[0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*(:(0-9)*)*(\/?)([a-zA-Z0-9\-\.\?\,\'\/\\\+&=;%\$#_]*)?$";
         /// <summary>
         /// Accepts more than the error message shows: "(212) 555-1234", "212.555.1234" and "1 212
         /// 555 1234" all match; the first three-digit group must start with 2-9.
@@ -183,14 +183,14 @@ namespace ValidationMethods.ValidationErrorTemplates
         public DateTime MembershipStartDate
         {
             get { return MembershipStartDateValue; }
-            set { MembershipStartDateValue = value; NotifyPropertyChanged(); }
+            set { MembershipStartDateValue = value; NotifyPropertyChanged(); NotifyPropertyChanged("MembershipEndDate"); }
         }
         //----------Membership End Date---------
         private DateTime MembershipEndDateValue = DateTime.Now.AddYears(1);
         public DateTime MembershipEndDate
         {
             get { return MembershipEndDateValue; }
-            set { MembershipEndDateValue = value; NotifyPropertyChanged(); }
+            set { MembershipEndDateValue = value; NotifyPropertyChanged(); NotifyPropertyChanged("MembershipStartDate"); }
         }
         private string HomePageValue = string.Empty;
         public string HomePage
